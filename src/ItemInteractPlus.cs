@@ -18,7 +18,7 @@ public class ItemInteractPlus : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.E) && MessagePopUp.activeSelf)
+        if (Input.GetKeyDown(KeyCode.E) && MessagePopUp.activeSelf && Dialogue)
         {
             // Hiding the prompt first means the next E press no longer matches this branch.
             MessagePopUp.SetActive(false);

@@ -18,7 +18,7 @@ public class MapInteract : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.E) && MessagePopUp.activeSelf)
+        if (Input.GetKeyDown(KeyCode.E) && MessagePopUp.activeSelf && Dialogue)
         {
             MessagePopUp.SetActive(false);
             Dialogue.SetActive(true);

@@ -137,6 +137,8 @@ public class GameTests
         Assert.False(map.MessagePopUp.activeSelf);
         Assert.True(map.Dialogue.activeSelf);
         PressEUntil(() => !map.Dialogue);
+        Steps("left", 2);
+        Steps("right", 2);
         var stdout = Console.Out;
         var log = new StringWriter();
         Console.SetOut(log);
@@ -155,6 +157,8 @@ public class GameTests
         Assert.True(villager.Dialogue.activeSelf);
         PressEUntil(() => !villager.Dialogue);
         Assert.Equal("SampleScene", Engine.scene);
+        Steps("left", 2);
+        Steps("right", 2);
         Game.Step("e", 1);
         Assert.Equal("SampleScene 1", Engine.scene);
     }
